@@ -53,8 +53,14 @@ namespace MIROLIX.NTF
                         dt = new DataTable();
                         // Load consumes the whole reader; an empty result gives a table with
                         // columns but no rows.
-                        dt.Load(dr);
-                        dr.Close();
+                        try
+                        {
+                            dt.Load(dr);
+                        }
+                        finally
+                        {
+                            dr.Close();
+                        }
                         Result = new MIROLIX.Flux.Result.FluxResult(className);
                     }
                     catch (Exception connEx)
