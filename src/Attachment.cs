@@ -68,9 +68,6 @@ namespace MIROLIX.NTF
                         Result = new MIROLIX.Flux.Result.FluxResult(className, connEx);
                         return null;
                     }
-                    finally
-                    {
-                    }
                 }
             }
             catch (Exception ex)

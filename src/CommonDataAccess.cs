@@ -110,7 +110,6 @@ namespace MIROLIX.NTF
                     Result = new FluxResult(this.GetCurrentMethod(), ex);
                     return null;
                 }
-                finally { }
             }
             catch (Exception ex)
             {
@@ -135,7 +134,6 @@ namespace MIROLIX.NTF
                     Result = new FluxResult(this.GetCurrentMethod(), ex);
                     return null;
                 }
-                finally { }
             }
             catch (Exception ex)
             {
@@ -164,7 +162,6 @@ namespace MIROLIX.NTF
                     Result = new FluxResult(this.GetCurrentMethod(), ex);
                     return null;
                 }
-                finally { }
             }
             catch (Exception ex)
             {
