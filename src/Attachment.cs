@@ -1,5 +1,4 @@
 using MIROLIX.Flux.Windows;
-using MIROLIX.NTF;
 using System;
 using System.Data;
 

@@ -20,11 +20,11 @@ namespace MIROLIX.NTF
     {
         private const string spSelectTableColumnsList = "sp_core_tablecolumns_select";
         public FluxResult _result;
-        protected MIROLIX.Flux.Windows.WindowsDatabaseAccess wdba;
+        protected WindowsDatabaseAccess wdba;
 
         public CommonDataAccess(string connectionName = "NTFConnection")
         {
-            wdba = new Flux.Windows.WindowsDatabaseAccess(connectionName);
+            wdba = new WindowsDatabaseAccess(connectionName);
         }
 
         public CommonDataAccess(Flux.IDatabaseAccess dba)
@@ -38,7 +38,7 @@ namespace MIROLIX.NTF
             else throw new Exception("MIROLIX.Core.DataAccess sólo reporta DatabaseAccess de Windows MIROLIX.Flux.Windows.WindowsDatabaseAccess");
         }
 
-        public MIROLIX.Flux.Result.FluxResult Result
+        public FluxResult Result
         {
             get { return _result; }
             set { _result = value; }
